@@ -1,0 +1,82 @@
+using System;
+
+using BrariVan.Framework.ErrorHandling;
+using BrariVan.Utility.Common;
+
+namespace BrariVan.Business.Training.BasicTrainingImpl
+{
+	/// <summary>
+	/// static class use by BasicTrainingImpl class so that reflection is minimized
+	/// </summary>
+	[System.Diagnostics.DebuggerNonUserCode()]
+	internal static class InterceptorHelper
+	{
+		private static object _interceptorCreationLock = new object();
+		private static Type _interceptorClassReflectedType;
+		private static bool _interceptorClassInitialized = false;
+
+		public static TrainingInterceptor GetInterceptorInstance()
+		{
+			TrainingInterceptor _interceptorInstance = null;
+			string _interceptorClassName;
+
+			//the first thread to access this static method will take care of initializing the _interceptorClassReflectedType
+			if (!_interceptorClassInitialized)
+			{
+				// BEGIN of lock
+				lock (_interceptorCreationLock)
+				{
+					// Re-check the initialization status, just in case, the thread was locked before "entering" the creation block
+					if (!_interceptorClassInitialized)
+					{
+						// Get instance of interceptor class
+						_interceptorClassInitialized = true;
+
+						//1st class initialization
+						try
+						{
+							// Get instance of Interceptor class
+							_interceptorClassName = null;
+
+							// Only retrieve the "reference" type
+							_interceptorClassName = Training.ConfigurationManager.DeploymentSpec.InterceptorClass;
+
+							if (ValueUtility.IsNotEmptyOrNullString(_interceptorClassName))
+							{
+								// Build class around type
+								_interceptorClassReflectedType = Type.GetType(_interceptorClassName);
+								if (_interceptorClassReflectedType == null)
+								{
+									throw new TrainingException(ErrorCode.ComponentInitializationError, "Service Interceptor type: " + _interceptorClassName);
+								}
+							}
+						}
+						catch (BaseException)
+						{
+							//- no wrapping necessary: throw undetached
+							throw;
+						}
+						catch (System.Exception ex)
+						{
+							//- wrap and throw internal/unexpected exceptions
+							throw new TrainingException(ex, ErrorCode.ComponentInitializationError, "Service Interceptor");
+						}
+					}// END of double-checked lock
+				}// END of lock
+			}// end if interceptor referenceType not already initialized
+
+			if (_interceptorClassReflectedType != null)
+			{
+				//Get new instance
+				_interceptorInstance = (TrainingInterceptor)Activator.CreateInstance(_interceptorClassReflectedType);
+			}
+			else
+			{
+				// Get instance of an empty interceptor
+				_interceptorInstance = new TrainingInterceptor();
+			}
+
+			return _interceptorInstance;
+		}
+	}
+}
