@@ -1,5 +1,3 @@
-using System;
-
 using BrariVan.Core.BOM.Administration;
 using BrariVan.Core.BOM.Training;
 using BrariVan.Core.DataAccess;
