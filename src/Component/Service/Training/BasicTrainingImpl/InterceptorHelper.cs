@@ -13,7 +13,7 @@ namespace BrariVan.Business.Training.BasicTrainingImpl
 	{
 		private static object _interceptorCreationLock = new object();
 		private static Type _interceptorClassReflectedType;
-		private static bool _interceptorClassInitialized = false;
+		private static volatile bool _interceptorClassInitialized = false;
 
 		public static TrainingInterceptor GetInterceptorInstance()
 		{
@@ -29,9 +29,6 @@ namespace BrariVan.Business.Training.BasicTrainingImpl
 					// Re-check the initialization status, just in case, the thread was locked before "entering" the creation block
 					if (!_interceptorClassInitialized)
 					{
-						// Get instance of interceptor class
-						_interceptorClassInitialized = true;
-
 						//1st class initialization
 						try
 						{
@@ -61,6 +58,9 @@ namespace BrariVan.Business.Training.BasicTrainingImpl
 							//- wrap and throw internal/unexpected exceptions
 							throw new TrainingException(ex, ErrorCode.ComponentInitializationError, "Service Interceptor");
 						}
+
+						// the type is known: set the flag only now, so that no thread takes the empty interceptor before it
+						_interceptorClassInitialized = true;
 					}// END of double-checked lock
 				}// END of lock
 			}// end if interceptor referenceType not already initialized

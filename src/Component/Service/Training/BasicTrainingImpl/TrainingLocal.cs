@@ -913,7 +913,7 @@ namespace BrariVan.Business.Training.BasicTrainingImpl
 				}
 			}
 
-			instance.CreationStrategyType = type;
+			instance.CreationStrategyType = Training.ConfigurationManager.DeploymentSpec.InstanceCreationStrategy;
 
 			return (instance);
 		}
