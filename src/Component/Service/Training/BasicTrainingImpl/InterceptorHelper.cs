@@ -17,8 +17,8 @@ namespace BrariVan.Business.Training.BasicTrainingImpl
 
 		public static TrainingInterceptor GetInterceptorInstance()
 		{
-			TrainingInterceptor _interceptorInstance = null;
-			string _interceptorClassName;
+			TrainingInterceptor interceptorInstance = null;
+			string interceptorClassName;
 
 			//the first thread to access this static method will take care of initializing the _interceptorClassReflectedType
 			if (!_interceptorClassInitialized)
@@ -33,18 +33,16 @@ namespace BrariVan.Business.Training.BasicTrainingImpl
 						try
 						{
 							// Get instance of Interceptor class
-							_interceptorClassName = null;
-
 							// Only retrieve the "reference" type
-							_interceptorClassName = Training.ConfigurationManager.DeploymentSpec.InterceptorClass;
+							interceptorClassName = Training.ConfigurationManager.DeploymentSpec.InterceptorClass;
 
-							if (ValueUtility.IsNotEmptyOrNullString(_interceptorClassName))
+							if (ValueUtility.IsNotEmptyOrNullString(interceptorClassName))
 							{
 								// Build class around type
-								_interceptorClassReflectedType = Type.GetType(_interceptorClassName);
+								_interceptorClassReflectedType = Type.GetType(interceptorClassName);
 								if (_interceptorClassReflectedType == null)
 								{
-									throw new TrainingException(ErrorCode.ComponentInitializationError, "Service Interceptor type: " + _interceptorClassName);
+									throw new TrainingException(ErrorCode.ComponentInitializationError, "Service Interceptor type: " + interceptorClassName);
 								}
 							}
 						}
@@ -68,15 +66,15 @@ namespace BrariVan.Business.Training.BasicTrainingImpl
 			if (_interceptorClassReflectedType != null)
 			{
 				//Get new instance
-				_interceptorInstance = (TrainingInterceptor)Activator.CreateInstance(_interceptorClassReflectedType);
+				interceptorInstance = (TrainingInterceptor)Activator.CreateInstance(_interceptorClassReflectedType);
 			}
 			else
 			{
 				// Get instance of an empty interceptor
-				_interceptorInstance = new TrainingInterceptor();
+				interceptorInstance = new TrainingInterceptor();
 			}
 
-			return _interceptorInstance;
+			return interceptorInstance;
 		}
 	}
 }
