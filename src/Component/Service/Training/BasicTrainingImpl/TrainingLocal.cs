@@ -849,11 +849,11 @@ namespace BrariVan.Business.Training.BasicTrainingImpl
 		/// </summary>
 		private void InitializeInterceptorInstance()
 		{
-			BasicTrainingImpl implememtationInstance = this.GetImplementationInstance();
-			ITrainingSecureDelegator SecureDelegator = new TrainingSecure(implememtationInstance);
+			BasicTrainingImpl implementationInstance = this.GetImplementationInstance();
+			ITrainingSecureDelegator secureDelegator = new TrainingSecure(implementationInstance);
 			this._interceptor = InterceptorHelper.GetInterceptorInstance();
 			this._interceptor.OnInit(this._credentials);
-			this._interceptor.SecureDelegator = SecureDelegator;
+			this._interceptor.SecureDelegator = secureDelegator;
 		}
 
 		/// <summary>
