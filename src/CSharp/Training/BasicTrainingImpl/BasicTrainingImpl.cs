@@ -235,7 +235,7 @@ namespace BrariVan.Business.Training.BasicTrainingImpl
         {
             try
             {
-                return TrainingCourseDAO.Instance().Convert(session, (TrainingCourseInfo)info);
+                return TrainingCourseDAO.Instance().Convert(session, info);
             }
             catch (BaseException)
             {
@@ -355,7 +355,7 @@ namespace BrariVan.Business.Training.BasicTrainingImpl
         {
             try
             {
-                return CourseEnrollmentDAO.Instance().Convert(session, (CourseEnrollmentInfo)info);
+                return CourseEnrollmentDAO.Instance().Convert(session, info);
             }
             catch (BaseException)
             {
